@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class PlayerSeeControl : MonoBehaviour 
+{	
+	public AudioClip music;	
+	public 	GameObject playerObj;
+	
+	private Player player;
+	
+	
+	void Start () 
+	{
+		player=playerObj.GetComponent<Player>();
+	}
+	
+	void Update () 
+	{		
+		
+	}
+	
+	void OnTriggerEnter(Collider  other){
+		if(other.tag == "Monster"){
+			audio.PlayOneShot(music);
+		}
+	}
+	
+	
+	void OnTriggerStay(Collider  other){
+		if(other.tag == "Monster"){
+		}
+	}
+	
+	void OnTriggerExit(Collider  other){
+		if(other.tag == "Monster"){
+		}
+	}
+}
