@@ -332,11 +332,12 @@ namespace UnityEngine
 
 		private void Update ()
 		{
+			if (isStopped) {
+				return;
+			}
 			Vector3 way = destination - transform.position;
 			float step = speed * Time.deltaTime;
-			if (!isStopped) {
-				transform.position = way.magnitude <= step ? destination : transform.position + way * (step / way.magnitude);
-			}
+			transform.position = way.magnitude <= step ? destination : transform.position + way * (step / way.magnitude);
 		}
 	}
 }

@@ -375,7 +375,8 @@ public class GameTests
 		Animator animator = One<Animator> ("Orc(Clone)");
 		Assert.Equal (1, animator.GetFloat ("walk"));
 		Assert.Equal (-1, animator.GetFloat ("clawAttack"));
-		Assert.False (One<Monster> ("Golem").animation.Cast<AnimationState> ().Any (s => One<Monster> ("Golem").animation.IsPlaying (s.name)));
+		Animation golem = One<Monster> ("Golem").animation;
+		Assert.False (golem.Cast<AnimationState> ().Any (s => golem.IsPlaying (s.name)));
 
 		Monster card = One<Monster> ("Card");
 		card.transform.position = new Vector3 (0, 0, -3);
