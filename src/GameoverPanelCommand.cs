@@ -19,7 +19,6 @@ public class GameoverPanelCommand : MonoBehaviour
 	public void End ()
 	{
 		audio.PlayOneShot (clickAudio);
-		audio.PlayOneShot (clickAudio);
 		gameControl.End ();
 		Application.LoadLevel ("result");
 	}
