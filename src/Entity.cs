@@ -91,7 +91,7 @@ public class Entity : MonoBehaviour
 	// The bar's x scale is the share of HP left.
 	protected virtual void RefreshHPObj ()
 	{
-		float share = (float)HPEncry.Value / (float)maxHPEncry.Value;
+		float share = (float)HPEncry.Value / maxHPEncry.Value;
 		hpObj.transform.localScale = new Vector3 (share > 0 ? share : 0, hpObj.transform.localScale.y, hpObj.transform.localScale.z);
 	}
 

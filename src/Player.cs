@@ -63,7 +63,7 @@ public class Player : Entity
 		hpTxt=GameObject.FindGameObjectWithTag("HPTxt").GetComponent<Text>();
 	
 		angryTxt=GameObject.FindGameObjectWithTag("AngryTxt").GetComponent<Text>();
-		angryTxt.text="0/100";;
+		angryTxt.text="0/100";
 		goldTxt=GameObject.FindGameObjectWithTag("OwnGoldTxt").GetComponent<Text>();
 		goldTxt.text=GlobalClient.GetOwnGoldNum()+"G";
 		timeTxt=GameObject.FindGameObjectWithTag("TimeTxt").GetComponent<Text>();
@@ -198,7 +198,7 @@ public class Player : Entity
 		HPEncry.Value-=hurtValue;
 		
 		//怒气值
-		angryPowerEncry.Value+=(int)((float)hurtValue/(float)maxHPEncry.Value*100);
+		angryPowerEncry.Value+=(int)((float)hurtValue/maxHPEncry.Value*100);
 		if(angryPowerEncry.Value>=100){
 			angryPowerEncry.Value=0;
 			angryTxt.text="Max!";
@@ -319,7 +319,7 @@ public class Player : Entity
 	protected override void RefreshHPObj ()
 	{
 		hpObj.transform.localScale=new Vector3(hpObj.transform.localScale.x,
- 			30* (((float)HPEncry.Value/(float)maxHPEncry.Value>=0)?(float)HPEncry.Value/(float)maxHPEncry.Value:0),
+ 			30* (((float)HPEncry.Value/maxHPEncry.Value>=0)?(float)HPEncry.Value/maxHPEncry.Value:0),
 			hpObj.transform.localScale.z);
 		
 		hpTxt.text=HPEncry.Value+"/"+maxHPEncry.Value;	
