@@ -74,7 +74,6 @@ public class LittlePlayer :AIEntity {
 			return;
 		}
 		
-		List<GameObject> monsterObjs=new List<GameObject>();
 		float d=99999;
 		
 		GameObject NearestMonsterObj=null;

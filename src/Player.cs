@@ -205,8 +205,7 @@ public class Player : Entity
 			angryTxt.color=Color.red;
 			atkBtn2.enabled=true;
 			
-			ColorBlock blocks=ColorBlock.defaultColorBlock;
-			atkBtn2.colors=blocks;
+			atkBtn2.colors=ColorBlock.defaultColorBlock;
 		}else{
 			angryTxt.text=angryPowerEncry.Value+"/100";
 			angryTxt.color=new Color(angryPowerEncry.Value/100f,0,0);
